@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GRMainMenuCollider : MonoBehaviour {
+	
+	public MenuScreens ecraMenu;
+    public Animator animator;
+
+	void OnTriggerEnter(Collider collision) {
+        animator.SetInteger("localDefesa", 0);
+	}
+
+}
