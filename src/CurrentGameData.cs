@@ -348,7 +348,7 @@ public class CurrentGameData : MonoBehaviour
 		{
 			persistantGameData.maxPontosNumJogo = pontuacao;
 		}
-		persistantGameData.StoreData();
+		persistantGameData.SaveData();
 	}
 
 	public void SetGameState(GameState gameState)

@@ -37,7 +37,7 @@ public class DrawMainMenu : MonoBehaviour {
     private GooglePlayGames googlePlayGames;
 
 	void Awake() {
-		if(LanguageHandler.currentLanguage == Language.EN) {
+		if(LanguageHandler.currentLanguage == LanguageHandler.Language.English) {
 			startGameBtnStyle.normal.background = Resources.Load("Images/menu_icons_en/play_btn_en@2x") as Texture2D;
 			startGameBtnStyle.hover.background = Resources.Load("Images/menu_icons_en/play_btn_over_en@2x") as Texture2D;
 			

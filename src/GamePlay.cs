@@ -24,7 +24,8 @@ public class GamePlay : MonoBehaviour {
 	void Update ()
 	{
 	
-		if(currentGameData.gameState == GameState.Playing) {
+		// Also while paused: the pause is added to tempoEmPausa, so it must reach tempoDeJogo too.
+		if(currentGameData.gameState == GameState.Playing || currentGameData.gameState == GameState.Paused) {
 			currentGameData.tempoDeJogo = Time.realtimeSinceStartup;
 		}
 

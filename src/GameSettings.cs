@@ -3,6 +3,7 @@
  * CryptoPlayerPrefs on first Awake and writing them back in SaveSettings.
  */
 using UnityEngine;
+using ZKWCryptoPlayerPrefs;
 
 public class GameSettings : MonoBehaviour {
 

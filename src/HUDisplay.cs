@@ -56,7 +56,7 @@ public class HUDisplay : MonoBehaviour
 		
 			GUI.Label(pontuacaoArea, "" + currentGameData.pontuacao, pontuacaoLabelStyle);
 			
-			if(currentGameData.gameEnd == GameEnd.Playing)
+			if(currentGameData.gameEnd == GameEnd.Vidas)
 			{
 				// Hearts are laid right to left, 63 units apart: with a width of 1280, heart 1
 				// sits at x=1207 and heart 3 at x=1081.
@@ -74,7 +74,7 @@ public class HUDisplay : MonoBehaviour
 			}
 			else
 			{
-				// Outside GameEnd.Playing the lives row is replaced by a saves-made / saves-target
+				// Outside GameEnd.Vidas the lives row is replaced by a saves-made / saves-target
 				// counter.
 				GUI.Label(numeroDefesasFundoArea, "", numeroDefesasFundoStyle);
 				GUI.Label(defesasFeitasLabelArea,  "" + currentGameData.rematesDefendidos, defesasFeitasLabelStyle);

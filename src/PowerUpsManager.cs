@@ -4,6 +4,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using ZKWCryptoPlayerPrefs;
 
 public class PowerUpsManager : MonoBehaviour {
     public PowerUpsManager instance;

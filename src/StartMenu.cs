@@ -1,5 +1,5 @@
 /*
- * Draws the pre-level screen while the game state is StartGame: backgrounds, the level number
+ * Draws the pre-level screen while the game state is ReadyToPlay: backgrounds, the level number
  * image, the level's objectives, three power-up buttons and a start button. Start caches the
  * ScreenScale and PowerUpsManager found in the scene, precomputes rectangles in screenScale's
  * virtual coordinates and reads the objectives once. OnGUI then redraws every frame under a scale
@@ -99,7 +99,7 @@ public class StartMenu : MonoBehaviour
         Matrix4x4 oldMatrix = GUI.matrix;
         GUI.matrix = Matrix4x4.TRS(screenScale.position, Quaternion.identity, screenScale.scaleVector);       
         
-        if (currentGameData.gameState == GameState.StartGame)
+        if (currentGameData.gameState == GameState.ReadyToPlay)
         {
             GUI.DrawTexture(fundoPaginaRect, fundoPagina);
             GUI.DrawTexture(fundoBolaRect, fundoBola);
@@ -131,7 +131,7 @@ public class StartMenu : MonoBehaviour
                 lblPowerUpVidas.hover.background = fundoPowerUpVidasEmUso;
                 GUI.Label(btnPowerUpVidasRect, ""+powerUpsManager.GetAvailablePowerUps(PowerUp.Vida),lblPowerUpVidas);
             }
-            else if(powerUpsManager.GetAvailablePowerUps(PowerUp.Vida) > 0 && currentGameData.gameEnd == GameEnd.NotEnded)
+            else if(powerUpsManager.GetAvailablePowerUps(PowerUp.Vida) > 0 && currentGameData.gameEnd == GameEnd.Vidas)
             {
                 lblPowerUpVidas.normal.background = fundoPowerUpVidasDisponvel;
                 lblPowerUpVidas.hover.background = fundoPowerUpVidasEmUso;

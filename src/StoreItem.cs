@@ -1,0 +1,7 @@
+// The store's categories.
+public enum StoreItem {
+	Vidas,
+	Velocidade,
+	Pontos,
+	Pack
+}
