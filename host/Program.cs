@@ -15,7 +15,7 @@ public static class Program {
 		"  frames N            run N frames",
 		"  screen              print the last frame's GUI calls and where the ball and trash are",
 		"  click X Y           click the screen point (top-left origin), then run a frame",
-		"  tap NAME [N]        click the centre of the Nth (default 1st) button whose text or style is NAME",
+		"  tap NAME [N]        click the centre of the Nth (default 1st) button whose text (as screen shows it) or style is NAME",
 		"  key K               press key K (KeyCode name, e.g. Escape, Keypad4) for one frame",
 		"  hold K              hold key K down until released",
 		"  release K           release a held key",
@@ -82,9 +82,14 @@ public static class Program {
 				break;
 			}
 			case "tap":
+				// NAME may hold spaces (a button's text, with \n for a line break); a last word that is
+				// a number is N.
 				Rect button;
-				if(!FindButton(words[1], words.Length > 2 ? int.Parse(words[2], CultureInfo.InvariantCulture) : 1, out button)) {
-					Engine.Print("no button " + words[1]);
+				int nth = 1;
+				bool counted = words.Length > 2 && int.TryParse(words[words.Length - 1], NumberStyles.None, CultureInfo.InvariantCulture, out nth);
+				string name = string.Join(" ", words, 1, words.Length - (counted ? 2 : 1));
+				if(!FindButton(name, counted ? nth : 1, out button)) {
+					Engine.Print("no button " + name);
 					return true;
 				}
 				input = () => Engine.Click(button.x + button.width / 2f, button.y + button.height / 2f);
@@ -161,7 +166,7 @@ public static class Program {
 	// The nth button of the last frame whose text or style name is name.
 	static bool FindButton(string name, int nth, out Rect screen) {
 		foreach(DrawCall call in Engine.DrawList) {
-			if(call.Kind == "button" && (call.Text == name || call.Style == name) && --nth == 0) {
+			if(call.Kind == "button" && ((call.Text ?? "").Replace("\n", "\\n") == name || call.Style == name) && --nth == 0) {
 				screen = call.Screen;
 				return true;
 			}

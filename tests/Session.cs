@@ -31,9 +31,14 @@ public class Session : IDisposable
 	/// <summary>Types the commands and returns what the game printed meanwhile.</summary>
 	public string Run(params string[] commands)
 	{
+		return Said(() => { foreach (string command in commands) Program.Execute(command); });
+	}
+
+	/// <summary>What the game printed while the action ran.</summary>
+	public string Said(Action action)
+	{
 		int start = output.Length;
-		foreach (string command in commands)
-			Program.Execute(command);
+		action();
 		return output.ToString(start, output.Length - start);
 	}
 
@@ -46,6 +51,7 @@ public class Session : IDisposable
 	public void Restart()
 	{
 		Run("quit");
+		PlayerPrefs.Save();
 		Program.Boot();
 	}
 

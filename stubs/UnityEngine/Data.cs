@@ -44,15 +44,17 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		static Dictionary<string, object> values = new Dictionary<string, object>();
-		static string file;
+		static string file = DefaultFile();
+
+		static string DefaultFile() { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".goalkeeper", "playerprefs.txt"); }
 
 		// One entry a line: key <tab> i|f|s <tab> value, with \ t n r escaped.
 		internal static void Load(string path)
 		{
-			file = path;
+			file = string.IsNullOrEmpty(path) ? DefaultFile() : path;
 			values.Clear();
-			if (!File.Exists(path)) return;
-			foreach (string line in File.ReadAllLines(path))
+			if (!File.Exists(file)) return;
+			foreach (string line in File.ReadAllLines(file))
 			{
 				string[] parts = line.Split('\t');
 				if (parts.Length != 3) continue;

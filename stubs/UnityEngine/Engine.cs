@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
 
 namespace UnityEngine
@@ -45,7 +44,8 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject go in gameObjects.ToArray()) DestroyNow(go);
+			while (gameObjects.Count > 0) // OnDestroy may create objects too
+				foreach (GameObject go in gameObjects.ToArray()) DestroyNow(go);
 			gameObjects.Clear(); components.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear();
 			scenes.Clear(); pendingScene = null; pendingOps.Clear();
 			realtime = time = levelTime = deltaTime = 0; timeScale = 1; fixedAccum = 0; frameCount = 0;
@@ -61,10 +61,7 @@ namespace UnityEngine
 			Random.Seed(string.IsNullOrEmpty(seed) ? null : int.Parse(seed));
 			string frame = Environment.GetEnvironmentVariable("GK_FRAME");
 			FrameTime = string.IsNullOrEmpty(frame) ? 1f / 30 : float.Parse(frame, CultureInfo.InvariantCulture);
-			string prefs = Environment.GetEnvironmentVariable("GK_PREFS");
-			if (string.IsNullOrEmpty(prefs))
-				prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".goalkeeper", "playerprefs.txt");
-			PlayerPrefs.Load(prefs);
+			PlayerPrefs.Load(Environment.GetEnvironmentVariable("GK_PREFS"));
 		}
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
