@@ -79,15 +79,6 @@ public class FacebookHandler : MonoBehaviour {
 	}
 
 	public void Feed() {
-		// Sharing needs a session: without one, the player logs in first and the post follows.
-		if(FB.IsLoggedIn) {
-			Partilhar();
-		} else {
-			FB.Login("email,publish_actions", result => { OnLogin(result); if(FB.IsLoggedIn) { Partilhar(); } });
-		}
-	}
-
-	void Partilhar() {
 		FB.Feed(LanguageHandler.Translate("AVALIAR_APP_URL"), LanguageHandler.Translate("partilhar_nome"), LanguageHandler.Translate("partilhar_descricao"), null);
 	}
 

@@ -219,7 +219,7 @@ public class LevelChecker : MonoBehaviour
 				}
 				break;
 			case 9:
-				if(currentGameData.rematesDefendidos >= 30)
+				if(currentGameData.rematesDefendidos >= 25)
 				{
 					return true;
 				}

@@ -68,11 +68,10 @@ public static class FB {
 			Fail(callback, "unsupported query " + query);
 	}
 
+	// The feed dialog posts without an app session, as the real one does.
 	public static void Feed(string link, string linkName, string linkDescription, Action<FBResult> callback) {
-		if (!LoggedIn(callback))
-			return;
 		Engine.Print("[facebook] feed post: " + linkName + " - " + linkDescription + " (" + link + ")");
-		Answer(callback, new JObject { ["id"] = UserId + "_" + (++requests) });
+		Answer(callback, new JObject { ["id"] = (++requests).ToString() });
 	}
 
 	public static void AppRequest(string message, string[] to, string title, Action<FBResult> callback) {

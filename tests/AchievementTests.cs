@@ -13,14 +13,6 @@ public class AchievementTests
 		return text.Split(part).Length - 1;
 	}
 
-	static void CompleteLevelOne(Session game)
-	{
-		game.StartLevel(1);
-		game.Run("tap " + LanguageHandler.Translate("comecar_jogar"));
-		game.PlayShots(10, true);
-		game.Run("wait 5", "tap botaoFecharPopupPowerUp", "frames 1");
-	}
-
 	[Fact]
 	public void ANewInstallListsAll22LockedAndTheGooglePlayButtonPrintsTheStandInsAchievements()
 	{
@@ -43,7 +35,7 @@ public class AchievementTests
 	{
 		using (Session game = new Session())
 		{
-			CompleteLevelOne(game);
+			game.CompleteLevelOne();
 			string shown = game.Run("tap exitButtonStyle");
 			for (int f = 0; f < 450; f++)
 				shown += game.Run("frames 1", "screen");
@@ -67,7 +59,7 @@ public class AchievementTests
 	{
 		using (Session game = new Session())
 		{
-			CompleteLevelOne(game);
+			game.CompleteLevelOne();
 			GooglePlayManager googlePlay = GooglePlayManager.instance;
 			Assert.Equal(10, googlePlay.GetAchievementd("YOUR_ACHIEVEMENT_ID_3").currentSteps);
 			Assert.Equal(10, googlePlay.GetAchievementd("YOUR_ACHIEVEMENT_ID_7").currentSteps);

@@ -32,14 +32,6 @@ public class FacebookTests
 		game.Open("okBtnStyle");
 	}
 
-	static void CompleteLevelOne(Session game)
-	{
-		game.StartLevel(1);
-		game.Run("tap " + T("comecar_jogar"));
-		game.PlayShots(10, true);
-		game.Run("wait 5", "tap botaoFecharPopupPowerUp", "wait 0.5");
-	}
-
 	[Fact]
 	public void TheSettingsButtonLogsInAndOut()
 	{
@@ -61,7 +53,6 @@ public class FacebookTests
 	{
 		using (Session game = new Session())
 		{
-			LogIn(game);
 			Assert.Contains("[facebook] feed post", game.Run("tap facebookBtnStyle"));
 		}
 	}
@@ -75,7 +66,8 @@ public class FacebookTests
 			try
 			{
 				LogIn(game);
-				CompleteLevelOne(game);
+				game.CompleteLevelOne();
+				game.Run("wait 0.2");
 				string results = game.Screen();
 				int score = Session.Find<CurrentGameData>().pontuacao;
 				Assert.Contains("\"Ana Martins\\n1450\" fundoLinhaPontuacaoStyle", results);
@@ -103,8 +95,8 @@ public class FacebookTests
 			string prefix = System.Linq.Enumerable.First(server.Prefixes);
 			server.Close();
 			LogIn(game);
-			CompleteLevelOne(game);
-			string failed = game.Screen();
+			game.CompleteLevelOne();
+			string failed = game.Run("wait 0.2", "screen");
 			Assert.Contains(T("erro_conexao"), failed);
 			Assert.Contains("\"" + T("try_again") + "\" retryBtnStyle", failed);
 
@@ -130,7 +122,8 @@ public class FacebookTests
 			try
 			{
 				LogIn(game);
-				CompleteLevelOne(game);
+				game.CompleteLevelOne();
+				game.Run("wait 0.2");
 				int score = Session.Find<CurrentGameData>().pontuacao;
 				game.Run("tap exitButtonStyle", "wait 2");
 				game.Open("pontuacaoBtnStyle");

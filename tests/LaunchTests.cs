@@ -57,10 +57,7 @@ public class LaunchTests
 		{
 			string said = game.Said(game.Restart) + game.Run("wait 1");
 			Assert.Single(said.Split("[googleplay] signed in")[1..]);
-			game.StartLevel(1);
-			game.Run("tap " + T("comecar_jogar"));
-			game.PlayShots(10, true);
-			game.Run("wait 5", "tap botaoFecharPopupPowerUp", "frames 1");
+			game.CompleteLevelOne();
 			string leaderboard = "[googleplay] leaderboard leaderboard_level1_highscores: Tiago Ferreira " + Session.Find<CurrentGameData>().pontuacao;
 			Assert.Contains(leaderboard, game.Run("tap gameCenterButtonStyle"));
 			Assert.DoesNotContain("signed in", game.Run("tap exitButtonStyle", "wait 2"));

@@ -74,10 +74,7 @@ public class LevelTests
 	{
 		using (Session game = new Session())
 		{
-			game.StartLevel(1);
-			game.Run("tap " + T("comecar_jogar"));
-			game.PlayShots(10, true);
-			game.Run("wait 5", "tap botaoFecharPopupPowerUp", "frames 1");
+			game.CompleteLevelOne();
 			game.Open("restartButtonStyle");
 			Assert.Equal(1, Session.Find<CurrentGameData>().nivel);
 			Assert.Equal(GameState.ReadyToPlay, Session.Find<CurrentGameData>().gameState);

@@ -74,6 +74,16 @@ public class Session : IDisposable
 		Run("wait 1");
 	}
 
+	/// <summary>From the main menu: plays level 1 saving every shot, up to its results (the won
+	/// power-up's popup closed).</summary>
+	public void CompleteLevelOne()
+	{
+		StartLevel(1);
+		Run("tap " + LanguageHandler.Translate("comecar_jogar"));
+		PlayShots(10, true);
+		Run("wait 5", "tap botaoFecharPopupPowerUp", "frames 1");
+	}
+
 	/// <summary>Waits for each of the next shots and saves it (or lets it in), as a player holding
 	/// the key of the shot's target would.</summary>
 	public void PlayShots(int count, bool save)
