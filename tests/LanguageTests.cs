@@ -41,4 +41,28 @@ public class LanguageTests
 				Assert.Contains(strings.Element(key).Value.Replace("\n", "\\n"), seen);
 		}
 	}
+
+	[Fact]
+	public void TheLoadingAndPreLevelScreensOfEachLevelListItsObjectives()
+	{
+		using (Session game = new Session())
+		{
+			for (int level = 1; level <= 10; level++)
+			{
+				Session.Find<MyHighScores>().UnlockLevel(level);
+				game.Open("startGameBtnStyle");
+				game.Run("tap levelBtnStyle " + level);
+				for (int f = 0; f < 60 && Session.Find<CurrentGameData>() == null; f++)
+					game.Run("frames 1");
+				string loader = game.Screen(), ready = game.Run("wait 0.5", "screen");
+				for (int i = 1; i <= (level == 1 || level == 2 || level == 5 ? 3 : 4); i++)
+				{
+					string objective = "\"" + LanguageHandler.Translate("nivel" + level + "_obj" + i) + "\" lblInstrucoesJogo";
+					Assert.Contains(objective, loader);
+					Assert.Contains(objective, ready);
+				}
+				game.Restart();
+			}
+		}
+	}
 }
