@@ -120,7 +120,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void TheScoreServerKeepsBestsRanksPlayersBeforeOtherFriendsAndRefusesBadInput()
+	public async System.Threading.Tasks.Task TheScoreServerKeepsBestsRanksPlayersBeforeOtherFriendsAndRefusesBadInput()
 	{
 		string data = Path.Combine(Path.GetTempPath(), "gk-scores-" + Guid.NewGuid().ToString("N") + ".json");
 		HttpListener server = ScoreServerProgram.Start(18000 + new Random().Next(2000), data, Path.Combine(AppContext.BaseDirectory, "stubs", "accounts.json"));
@@ -128,13 +128,13 @@ public class RuleTests
 		try
 		{
 			HttpClient http = new HttpClient();
-			http.GetStringAsync(url + "&score=1000&stars=1").Wait();
-			string ranking = http.GetStringAsync(url + "&score=900&stars=2").Result;
+			await http.GetStringAsync(url + "&score=1000&stars=1");
+			string ranking = await http.GetStringAsync(url + "&score=900&stars=2");
 			var rows = Newtonsoft.Json.JsonConvert.DeserializeObject<FriendData[]>(ranking);
 			Assert.Equal(new[] { "Carla Pinto", "Tiago Ferreira", "Ana Martins", "Bruno Sousa", "Diogo Lopes" }, Array.ConvertAll(rows, r => r.name));
 			Assert.Equal((1000, 2, 2, true), (rows[1].score, rows[1].stars, rows[1].position, rows[1].is_player));
 			Assert.Equal((1, 0, false), (rows[0].position, rows[4].position, rows[4].is_player));
-			Assert.Equal(HttpStatusCode.BadRequest, http.GetAsync(url + "&score=lots&stars=1").Result.StatusCode);
+			Assert.Equal(HttpStatusCode.BadRequest, (await http.GetAsync(url + "&score=lots&stars=1")).StatusCode);
 		}
 		finally
 		{
