@@ -58,12 +58,18 @@ public class LevelTests
 			Assert.Contains(data.pontuacao + " " + T("pontos_small"), results);
 			Assert.Contains("numeroEstrelasTexture[3]", results);
 			Assert.Contains(T("novo_highscore"), results);
+			Assert.Contains(T("a_carregar"), game.Run("tap botaoFecharPopupPowerUp", "frames 1", "tap exitButtonStyle", "screen"));
 
 			game.Restart();
 			MyHighScores scores = Session.Find<MyHighScores>();
 			Assert.Equal(data.pontuacao, scores.highScores[0].score);
 			Assert.Equal(3, scores.highScores[0].stars);
 			Assert.False(scores.highScores[1].locked);
+			game.Open("startGameBtnStyle");
+			string grid = game.Screen();
+			Assert.Contains("numeroEstrelas[3]", grid);
+			Assert.Equal(8, grid.Split(" cadeado").Length - 1);
+			game.Open("backBtnStyle");
 			game.Open("pontuacaoBtnStyle");
 			Assert.Contains("\"" + data.pontuacao + "\" pontuacaoElementosStyle", game.Screen());
 		}
