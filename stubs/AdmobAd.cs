@@ -3,9 +3,9 @@ using UnityEngine;
 
 public class AdmobAd {
 
-	public enum BannerAdType { Universal_SmartBanner, SmartBanner, Banner }
+	public enum BannerAdType { Universal_SmartBanner, SmartBanner }
 
-	public enum AdLayout { Bottom_Centered, Bottom, Top_Centered }
+	public enum AdLayout { Bottom_Centered, Bottom }
 
 	static AdmobAd instance;
 

@@ -15,7 +15,6 @@ public class BillingResult {
 public class GoogleProductTemplate {
 	public string SKU;
 	public string price;
-	public string title;
 }
 
 public class GooglePurchaseTemplate {
@@ -60,7 +59,7 @@ public class AndroidInAppPurchaseManager : Singletone<AndroidInAppPurchaseManage
 		inventory.products.Clear();
 		foreach (string sku in skus)
 			if (prices[sku] != null)
-				inventory.products.Add(new GoogleProductTemplate { SKU = sku, price = (string)prices[sku], title = sku });
+				inventory.products.Add(new GoogleProductTemplate { SKU = sku, price = (string)prices[sku] });
 		Engine.Print("[billing] " + inventory.products.Count + " products loaded");
 		Answer("on_retrieve_produc_finished", true, 0, "Inventory refresh successful.", null);
 	}

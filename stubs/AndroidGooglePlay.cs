@@ -10,7 +10,7 @@ using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 
-public enum GPConnectionState { STATE_UNCONFIGURED, STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
+public enum GPConnectionState { STATE_UNCONFIGURED, STATE_DISCONNECTED, STATE_CONNECTED }
 
 public class GooglePlayConnection : Singletone<GooglePlayConnection> {
 
@@ -38,7 +38,6 @@ public class GooglePlayConnection : Singletone<GooglePlayConnection> {
 
 public class GooglePlayerTemplate {
 	public string name;
-	public string playerId;
 }
 
 public class GPAchievement {
@@ -74,7 +73,7 @@ public class GooglePlayManager : Singletone<GooglePlayManager> {
 			return;
 		}
 		JObject account = (JObject)StubData.Read("accounts.json")["googlePlay"];
-		player = new GooglePlayerTemplate { name = (string)account["name"], playerId = (string)account["id"] };
+		player = new GooglePlayerTemplate { name = (string)account["name"] };
 		dispatch("player_loaded", Result(true, "player loaded"));
 	}
 

@@ -24,10 +24,6 @@ public class NotificationCenter {
 			observers.Add(new KeyValuePair<Component, string>(observer, name));
 	}
 
-	public void RemoveObserver(Component observer, string name) {
-		observers.RemoveAll(o => ReferenceEquals(o.Key, observer) && o.Value == name);
-	}
-
 	public void PostNotification(object sender, string name) {
 		observers.RemoveAll(o => !o.Key);
 		foreach (KeyValuePair<Component, string> o in observers.ToArray()) {

@@ -36,7 +36,7 @@ public class StoreTests
 			Assert.Contains("[dialog] " + T("FALHA_PAGAMENTO_TITULO"), bought);
 			Assert.Contains("purchase defendecatedral.removeads", game.Run("tap btnRemoverPublicidadeFundoStyle", "wait 0.5"));
 			Assert.Equal(0, Stock(PowerUp.Velocidade));
-			Assert.False(CryptoPlayerPrefs.HasKey("DataFimSubscricaoRemoverPublicidade"));
+			Assert.Equal("", CryptoPlayerPrefs.GetString("DataFimSubscricaoRemoverPublicidade", ""));
 
 			game.Open("btnAjudaStyle");
 			Assert.Equal(MenuScreen.AjudaLoja, Session.Find<MenuScreens>().selectedScreen);
