@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using Xunit;
 
 public class FacebookTests
@@ -15,12 +14,7 @@ public class FacebookTests
 	static HttpListener StartServer(Session game, int port = 0)
 	{
 		if (port == 0)
-		{
-			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-		}
+			port = Session.FreePort();
 		Environment.SetEnvironmentVariable("GK_SCORE_SERVER", "http://127.0.0.1:" + port);
 		return ScoreServerProgram.Start(port, Path.Combine(game.Dir, "scores.json"), Path.Combine(AppContext.BaseDirectory, "stubs", "accounts.json"));
 	}

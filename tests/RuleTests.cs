@@ -123,7 +123,7 @@ public class RuleTests
 	public async System.Threading.Tasks.Task TheScoreServerKeepsBestsRanksPlayersBeforeOtherFriendsAndRefusesBadInput()
 	{
 		string data = Path.Combine(Path.GetTempPath(), "gk-scores-" + Guid.NewGuid().ToString("N") + ".json");
-		HttpListener server = ScoreServerProgram.Start(18000 + new Random().Next(2000), data, Path.Combine(AppContext.BaseDirectory, "stubs", "accounts.json"));
+		HttpListener server = ScoreServerProgram.Start(Session.FreePort(), data, Path.Combine(AppContext.BaseDirectory, "stubs", "accounts.json"));
 		string url = System.Linq.Enumerable.First(server.Prefixes) + "score?fbid=100000000000001&level=2";
 		try
 		{
@@ -148,7 +148,7 @@ public class RuleTests
 	{
 		using (Session game = new Session())
 		{
-			string page = "http://127.0.0.1:" + (20000 + new Random().Next(2000)) + "/";
+			string page = "http://127.0.0.1:" + Session.FreePort() + "/";
 			HttpListener notTheServer = new HttpListener();
 			notTheServer.Prefixes.Add(page);
 			notTheServer.Start();

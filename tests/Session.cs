@@ -21,6 +21,7 @@ public class Session : IDisposable
 		Environment.SetEnvironmentVariable("GK_ICLOUD", Path.Combine(Dir, "icloud.txt"));
 		Environment.SetEnvironmentVariable("GK_SEED", seed.ToString());
 		Environment.SetEnvironmentVariable("GK_SCREEN", null);
+		Environment.SetEnvironmentVariable("GK_SCORE_SERVER", null);
 		Environment.SetEnvironmentVariable("LC_ALL", null);
 		Environment.SetEnvironmentVariable("LANG", lang);
 		AndroidInAppPurchaseManager.paidForTests = false;
@@ -53,6 +54,16 @@ public class Session : IDisposable
 		Run("quit");
 		PlayerPrefs.Save();
 		Program.Boot();
+	}
+
+	/// <summary>A port of this machine that nothing listens on.</summary>
+	public static int FreePort()
+	{
+		System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
 	}
 
 	public static T Find<T>() where T : UnityEngine.Object
