@@ -16,7 +16,9 @@ public class FacebookTests
 		if (port == 0)
 			port = Session.FreePort();
 		Environment.SetEnvironmentVariable("GK_SCORE_SERVER", "http://127.0.0.1:" + port);
-		return ScoreServerProgram.Start(port, Path.Combine(game.Dir, "scores.json"), Path.Combine(AppContext.BaseDirectory, "stubs", "accounts.json"));
+		HttpListener server = ScoreServerProgram.Start(port, Path.Combine(game.Dir, "scores.json"), Path.Combine(AppContext.BaseDirectory, "stubs", "accounts.json"));
+		game.Ended += server.Close;
+		return server;
 	}
 
 	static void LogIn(Session game)
@@ -56,27 +58,20 @@ public class FacebookTests
 	{
 		using (Session game = new Session())
 		{
-			HttpListener server = StartServer(game);
-			try
-			{
-				LogIn(game);
-				game.CompleteLevelOne();
-				game.Run("wait 0.2");
-				string results = game.Screen();
-				int score = Session.Find<CurrentGameData>().pontuacao;
-				Assert.Contains("\"Ana Martins\\n1450\" fundoLinhaPontuacaoStyle", results);
-				Assert.Contains("\"Tiago Ferreira\\n" + score + "\" fundoLinhaPontuacaoJogadorStyle", results);
-				Assert.Contains("\"Bruno Sousa\" fundoLinhaPontuacaoStyle", results);
+			StartServer(game);
+			LogIn(game);
+			game.CompleteLevelOne();
+			game.Run("wait 0.2");
+			string results = game.Screen();
+			int score = Session.Find<CurrentGameData>().pontuacao;
+			Assert.Contains("\"Ana Martins\\n1450\" fundoLinhaPontuacaoStyle", results);
+			Assert.Contains("\"Tiago Ferreira\\n" + score + "\" fundoLinhaPontuacaoJogadorStyle", results);
+			Assert.Contains("\"Bruno Sousa\" fundoLinhaPontuacaoStyle", results);
 
-				Assert.Contains("[facebook] feed post", game.Run("tap fundoLinhaPontuacaoJogadorStyle"));
-				Assert.Contains("[facebook] app request to 100000000000004", game.Run("tap Carla Pinto\\n150"));
-				Assert.Contains("[facebook] app request to 100000000000003", game.Run("tap Bruno Sousa"));
-				Assert.Contains("[facebook] app request to all friends", game.Run("tap botaoInviteAllStyle"));
-			}
-			finally
-			{
-				server.Close();
-			}
+			Assert.Contains("[facebook] feed post", game.Run("tap fundoLinhaPontuacaoJogadorStyle"));
+			Assert.Contains("[facebook] app request to 100000000000004", game.Run("tap Carla Pinto\\n150"));
+			Assert.Contains("[facebook] app request to 100000000000003", game.Run("tap Bruno Sousa"));
+			Assert.Contains("[facebook] app request to all friends", game.Run("tap botaoInviteAllStyle"));
 		}
 	}
 
@@ -94,16 +89,9 @@ public class FacebookTests
 			Assert.Contains(T("erro_conexao"), failed);
 			Assert.Contains("\"" + T("try_again") + "\" retryBtnStyle", failed);
 
-			server = StartServer(game, new Uri(prefix).Port);
-			try
-			{
-				game.Run("tap retryBtnStyle", "wait 0.2");
-				Assert.Contains("\"Ana Martins\\n1450\"", game.Screen());
-			}
-			finally
-			{
-				server.Close();
-			}
+			StartServer(game, new Uri(prefix).Port);
+			game.Run("tap retryBtnStyle", "wait 0.2");
+			Assert.Contains("\"Ana Martins\\n1450\"", game.Screen());
 		}
 	}
 
@@ -112,29 +100,22 @@ public class FacebookTests
 	{
 		using (Session game = new Session())
 		{
-			HttpListener server = StartServer(game);
-			try
-			{
-				LogIn(game);
-				game.CompleteLevelOne();
-				game.Run("wait 0.2");
-				int score = Session.Find<CurrentGameData>().pontuacao;
-				game.Run("tap exitButtonStyle", "wait 2");
-				game.Open("pontuacaoBtnStyle");
-				game.Open("noBtnStyle", 1);
-				game.Run("wait 0.5");
-				Assert.Equal(MenuScreen.PontuacaoOnline, Session.Find<MenuScreens>().selectedScreen);
-				string table = game.Screen();
-				Assert.Contains(T("pontuacao_online") + " 1", table);
-				Assert.Contains("\"Tiago Ferreira\\n" + score + "\"", table);
-				Assert.Contains("\"Ana Martins\\n1450\"", table);
-				game.Open("okBtnStyle");
-				Assert.Equal(MenuScreen.Pontuacao, Session.Find<MenuScreens>().selectedScreen);
-			}
-			finally
-			{
-				server.Close();
-			}
+			StartServer(game);
+			LogIn(game);
+			game.CompleteLevelOne();
+			game.Run("wait 0.2");
+			int score = Session.Find<CurrentGameData>().pontuacao;
+			game.Run("tap exitButtonStyle", "wait 2");
+			game.Open("pontuacaoBtnStyle");
+			game.Open("noBtnStyle", 1);
+			game.Run("wait 0.5");
+			Assert.Equal(MenuScreen.PontuacaoOnline, Session.Find<MenuScreens>().selectedScreen);
+			string table = game.Screen();
+			Assert.Contains(T("pontuacao_online") + " 1", table);
+			Assert.Contains("\"Tiago Ferreira\\n" + score + "\"", table);
+			Assert.Contains("\"Ana Martins\\n1450\"", table);
+			game.Open("okBtnStyle");
+			Assert.Equal(MenuScreen.Pontuacao, Session.Find<MenuScreens>().selectedScreen);
 		}
 	}
 }

@@ -13,6 +13,8 @@ public class Session : IDisposable
 {
 	public readonly string Dir = Path.Combine(Path.GetTempPath(), "gk-test-" + Guid.NewGuid().ToString("N"));
 	readonly StringBuilder output = new StringBuilder();
+	/// <summary>Run when the session ends, e.g. to stop a server it started.</summary>
+	public Action Ended = () => { };
 
 	public Session(string lang = "en_GB.UTF-8", int seed = 1)
 	{
@@ -124,6 +126,7 @@ public class Session : IDisposable
 
 	public void Dispose()
 	{
+		Ended();
 		Engine.Reset();
 		Directory.Delete(Dir, true);
 	}
