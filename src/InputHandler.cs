@@ -119,7 +119,7 @@ public class InputHandler : MonoBehaviour
 						animator.SetInteger("localDefesa", buttonPressed);
 					}
 				}
-				else if(Input.GetTouch(0).phase == TouchPhase.Canceled)
+				else if(Input.GetTouch(0).phase == TouchPhase.Canceled || Input.GetTouch(0).phase == TouchPhase.Ended)
 				{
 					buttonPressed = -1;
 					VoltarPosicaoInicial();

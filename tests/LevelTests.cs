@@ -76,6 +76,22 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void ATouchSavesAShotAndLiftingTheFingerReturnsTheKeeper()
+	{
+		// This seed's first two shots go to the top left.
+		using (Session game = new Session(seed: 11))
+		{
+			game.StartLevel(1);
+			CurrentGameData data = Session.Find<CurrentGameData>();
+			game.Run("tap " + T("comecar_jogar"), "touch 100 330", "wait 2");
+			Assert.Equal((1, 0), (data.rematesDefendidos, data.rematesFalhados));
+			game.Run("untouch", "wait 3");
+			Assert.Equal(Target.TopLeft, Session.Find<BallShootOut>().target);
+			Assert.Equal((1, 1), (data.rematesDefendidos, data.rematesFalhados));
+		}
+	}
+
+	[Fact]
 	public void ResultsContinueRestartAndExit()
 	{
 		using (Session game = new Session())
