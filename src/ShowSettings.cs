@@ -137,7 +137,7 @@ public class ShowSettings : MonoBehaviour {
 		}
 		
 		// resolution select
-		GUI.Label (resolucaoBtnArea, "Tamanho: ", tituloStyle);
+		GUI.Label (resolucaoBtnArea, LanguageHandler.Translate ("tamanho"), tituloStyle);
 		// Overflow lets the button art extend past its hit area.
 		resolucao75Style.overflow = new RectOffset(24, 23, 35, 35);
 		resolucao100Style.overflow = new RectOffset(10, 10, 25, 26);

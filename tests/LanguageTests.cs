@@ -37,7 +37,7 @@ public class LanguageTests
 			XElement strings = XElement.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "Strings", file + ".xml"));
 			string seen = VisitEveryScreen(game);
 			Assert.DoesNotContain("Translation", seen);
-			foreach (string key in new[] { "comecar_jogar", "nivel1_obj1", "nivel1_obj3", "a_carregar", "sound_on", "pontos_small", "conquista_0_titulo", "TEXTO_AJUDA_LOJA_MISTO", "titulo_atencao_ao_lixo", "iniciar_sessao", "pontuacao_online", "nivel" })
+			foreach (string key in new[] { "comecar_jogar", "nivel1_obj1", "nivel1_obj3", "a_carregar", "sound_on", "pontos_small", "conquista_0_titulo", "TEXTO_AJUDA_LOJA_MISTO", "titulo_atencao_ao_lixo", "iniciar_sessao", "tamanho", "pontuacao_online", "nivel" })
 				Assert.Contains(strings.Element(key).Value.Replace("\n", "\\n"), seen);
 		}
 	}
