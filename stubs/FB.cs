@@ -62,8 +62,6 @@ public static class FB {
 		string path = query.Split('?')[0].TrimEnd('/');
 		if (path == "/me")
 			Answer(callback, new JObject { ["id"] = account["id"], ["name"] = account["name"] });
-		else if (path == "/me/friends")
-			Answer(callback, new JObject { ["data"] = account["friends"] });
 		else
 			Fail(callback, "unsupported query " + query);
 	}

@@ -1,18 +1,14 @@
-// Stand-in for the Google Analytics plugin: records the screens the game logs, sends nothing.
-using System.Collections.Generic;
+// Stand-in for the Google Analytics plugin: takes the screens the game logs and sends nothing.
 using UnityEngine;
 
 public class GoogleAnalytics : MonoBehaviour {
 
 	public static GoogleAnalytics instance;
 
-	public List<string> screens = new List<string>();
-
 	void Awake() {
 		instance = this;
 	}
 
 	public void LogScreen(string title) {
-		screens.Add(title);
 	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for the iOS native plugin: StoreKit purchases (prices from stubs/store.json; unpaid
-// unless a test sets paidForTests), native alerts (printed) and iCloud key-value storage (a local
+// Stand-in for the iOS native plugin: StoreKit purchases (prices from stubs/store.json; every
+// purchase answers unpaid), native alerts (printed) and iCloud key-value storage (a local
 // file, GK_ICLOUD, default $HOME/.goalkeeper/icloud.txt). Events are dispatched at once.
 using System;
 using System.Collections.Generic;
@@ -18,23 +18,7 @@ public class IOSStoreKitResponce {
 	public string error;
 }
 
-public class InAppPurchaseManager : EventDispatcher {
-
-	/// <summary>Only tests set this: purchases then succeed.</summary>
-	public static bool paidForTests;
-
-	static InAppPurchaseManager _instance;
-
-	public static InAppPurchaseManager instance {
-		get {
-			if (!_instance) {
-				GameObject go = new GameObject("InAppPurchaseManager");
-				_instance = go.AddComponent<InAppPurchaseManager>();
-				DontDestroyOnLoad(go);
-			}
-			return _instance;
-		}
-	}
+public class InAppPurchaseManager : Singletone<InAppPurchaseManager> {
 
 	public List<ProductTemplate> products = new List<ProductTemplate>();
 
@@ -53,13 +37,8 @@ public class InAppPurchaseManager : EventDispatcher {
 	}
 
 	public void buyProduct(string id) {
-		if (paidForTests) {
-			Engine.Print("[store-ios] purchase " + id + ": paid");
-			dispatch("product_bought", new IOSStoreKitResponce { productIdentifier = id });
-		} else {
-			Engine.Print("[store-ios] purchase " + id + ": not paid");
-			dispatch("transaction_failed", new IOSStoreKitResponce { productIdentifier = id, error = "Payment not completed." });
-		}
+		Engine.Print("[store-ios] purchase " + id + ": not paid");
+		dispatch("transaction_failed", new IOSStoreKitResponce { productIdentifier = id, error = "Payment not completed." });
 	}
 }
 
@@ -83,20 +62,7 @@ public class iCloudData {
 	}
 }
 
-public class iCloudManager : EventDispatcher {
-
-	static iCloudManager _instance;
-
-	public static iCloudManager instance {
-		get {
-			if (!_instance) {
-				GameObject go = new GameObject("iCloudManager");
-				_instance = go.AddComponent<iCloudManager>();
-				DontDestroyOnLoad(go);
-			}
-			return _instance;
-		}
-	}
+public class iCloudManager : Singletone<iCloudManager> {
 
 	readonly Dictionary<string, string> values = new Dictionary<string, string>();
 

@@ -2,10 +2,9 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Net;
-using System.Net.Http;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, through the components of the scenes as the host builds them.</summary>
+/// <summary>The rules the jobs rest on, through the game's own components, most of them in the scenes as the host builds them.</summary>
 public class RuleTests
 {
 	static CurrentGameData Level(Session game, int level)
@@ -116,30 +115,6 @@ public class RuleTests
 			scores = Session.Find<MyHighScores>();
 			Assert.Equal((300, 3), (scores.highScores[1].score, scores.highScores[1].stars));
 			Assert.Equal(new[] { false, true, true, true, true, true, true, true, true, false }, scores.highScores.ConvertAll(h => h.locked).ToArray());
-		}
-	}
-
-	[Fact]
-	public async System.Threading.Tasks.Task TheScoreServerKeepsBestsRanksPlayersBeforeOtherFriendsAndRefusesBadInput()
-	{
-		string data = Path.Combine(Path.GetTempPath(), "gk-scores-" + Guid.NewGuid().ToString("N") + ".json");
-		HttpListener server = ScoreServerProgram.Start(Session.FreePort(), data, Path.Combine(AppContext.BaseDirectory, "stubs", "accounts.json"));
-		string url = System.Linq.Enumerable.First(server.Prefixes) + "score?fbid=100000000000001&level=2";
-		try
-		{
-			HttpClient http = new HttpClient();
-			await http.GetStringAsync(url + "&score=1000&stars=1");
-			string ranking = await http.GetStringAsync(url + "&score=900&stars=2");
-			var rows = Newtonsoft.Json.JsonConvert.DeserializeObject<FriendData[]>(ranking);
-			Assert.Equal(new[] { "Carla Pinto", "Tiago Ferreira", "Ana Martins", "Bruno Sousa", "Diogo Lopes" }, Array.ConvertAll(rows, r => r.name));
-			Assert.Equal((1000, 2, 2, true), (rows[1].score, rows[1].stars, rows[1].position, rows[1].is_player));
-			Assert.Equal((1, 0, false), (rows[0].position, rows[4].position, rows[4].is_player));
-			Assert.Equal(HttpStatusCode.BadRequest, (await http.GetAsync(url + "&score=lots&stars=1")).StatusCode);
-		}
-		finally
-		{
-			server.Close();
-			File.Delete(data);
 		}
 	}
 

@@ -25,13 +25,12 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		// Looks in <app>/Resources for path.xml, path.txt (text) or path.png (a blank texture of its size).
+		// Looks in <app>/Resources for path.xml (text) or path.png (a blank texture of its size).
 		public static Object Load(string path)
 		{
 			string basePath = Path.Combine(AppContext.BaseDirectory, "Resources", path);
 			string name = Path.GetFileName(path);
-			foreach (string ext in new[] { ".xml", ".txt" })
-				if (File.Exists(basePath + ext)) return new TextAsset(File.ReadAllText(basePath + ext)) { name = name };
+			if (File.Exists(basePath + ".xml")) return new TextAsset(File.ReadAllText(basePath + ".xml")) { name = name };
 			if (!File.Exists(basePath + ".png")) return null;
 			byte[] head = new byte[24];
 			using (FileStream f = File.OpenRead(basePath + ".png")) f.ReadExactly(head, 0, 24);

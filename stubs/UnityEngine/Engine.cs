@@ -31,7 +31,7 @@ namespace UnityEngine
 		static Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
 		// The simulated clock Time reads.
-		internal static float realtime, time, levelTime, deltaTime, timeScale = 1;
+		internal static float realtime, levelTime, deltaTime, timeScale = 1;
 		internal static bool inFixed;
 		static double fixedAccum;
 		static int frameCount;
@@ -48,7 +48,7 @@ namespace UnityEngine
 				foreach (GameObject go in gameObjects.ToArray()) DestroyNow(go);
 			gameObjects.Clear(); components.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear();
 			scenes.Clear(); pendingScene = null; pendingOps.Clear();
-			realtime = time = levelTime = deltaTime = 0; timeScale = 1; fixedAccum = 0; frameCount = 0;
+			realtime = levelTime = deltaTime = 0; timeScale = 1; fixedAccum = 0; frameCount = 0;
 			QuitRequested = false;
 			Input.Reset(); GUI.Reset(); Physics.Reset();
 			DrawList = new List<DrawCall>();
@@ -88,7 +88,6 @@ namespace UnityEngine
 			frameCount++;
 			realtime += FrameTime;
 			deltaTime = FrameTime * timeScale;
-			time += deltaTime;
 			levelTime += deltaTime;
 			fixedAccum += deltaTime;
 			while (fixedAccum >= FixedStep - 1e-6)

@@ -6,7 +6,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float realtimeSinceStartup { get { return Engine.realtime; } }
-		public static float time { get { return Engine.time; } }
 		public static float deltaTime { get { return Engine.inFixed ? fixedDeltaTime : Engine.deltaTime; } }
 		public static float fixedDeltaTime { get { return Engine.FixedStep; } }
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
@@ -15,10 +14,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9
+		Escape, Keypad1, Keypad3, Keypad4, Keypad6, Keypad8
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -98,7 +94,7 @@ namespace UnityEngine
 		public static void Vibrate() { Engine.Print("[device] vibrate"); }
 	}
 
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { Android }
 
 	public class AsyncOperation
 	{
@@ -121,13 +117,12 @@ namespace UnityEngine
 		public void SetInteger(string name, int value) { ints[name] = value; }
 		public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 	}
 
 	public class Animation : Behaviour
 	{
-		public string lastClip;
-		public void CrossFade(string clip, float fadeLength = 0.3f) { lastClip = clip; }
+		// Plays no clip: there is nothing to show it.
+		public void CrossFade(string clip, float fadeLength = 0.3f) { }
 	}
 
 	public class AudioSource : Behaviour

@@ -53,7 +53,6 @@ namespace UnityEngine
 		public Transform transform { get { return myTransform; } }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -112,12 +111,6 @@ namespace UnityEngine
 				if (!c.destroyed && type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-
-		public void SendMessage(string method)
-		{
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour mb && !mb.destroyed) Engine.Send(mb, method);
-		}
 	}
 
 	public class Component : Object
@@ -139,7 +132,6 @@ namespace UnityEngine
 		public bool CompareTag(string t) { return tag == t; }
 		public T GetComponent<T>() where T : class { return attachedTo?.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return attachedTo?.GetComponent(type); }
-		public void SendMessage(string method) { attachedTo?.SendMessage(method); }
 	}
 
 	public class Behaviour : Component { }

@@ -3,22 +3,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Impulse }
 
 	public class Rigidbody : Component
 	{
 		public float mass = 1;
 		public Vector3 velocity, angularVelocity;
 		public bool freezeRotation, isKinematic;
-		internal Vector3 pendingForce;
 
 		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
 
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			if (mode == ForceMode.Impulse) velocity += force / mass;
-			else pendingForce += force;
-		}
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += force / mass; }
 
 		public void AddTorque(float x, float y, float z) { angularVelocity += new Vector3(x, y, z); }
 	}
@@ -58,8 +53,6 @@ namespace UnityEngine
 			foreach (Component c in Engine.components.ToArray())
 			{
 				if (!(c is Rigidbody body) || body.destroyed || body.isKinematic) continue;
-				body.velocity += body.pendingForce / body.mass * dt;
-				body.pendingForce = Vector3.zero;
 				body.velocity.y -= Gravity * dt;
 				Transform t = body.transform;
 				t.position += body.velocity * dt;
