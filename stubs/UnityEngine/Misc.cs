@@ -112,11 +112,11 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		Dictionary<string, int> ints = new Dictionary<string, int>();
-		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
 		public void SetInteger(string name, int value) { ints[name] = value; }
 		public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
-		public void SetBool(string name, bool value) { bools[name] = value; }
+		// Bools only steer clip transitions, and no clip is played here.
+		public void SetBool(string name, bool value) { }
 	}
 
 	public class Animation : Behaviour
