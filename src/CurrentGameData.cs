@@ -81,7 +81,8 @@ public class CurrentGameData : MonoBehaviour
 		usedPowerUps.Add(PowerUp.Pontos, false);
 		usedPowerUps.Add(PowerUp.Vida, false);
 		usedPowerUps.Add(PowerUp.Velocidade, false);
-		// This replaces the 0 set above. FinishGame subtracts this value from tempoDeJogo.
+		// This replaces the 0 set above, and StartMenu sets it again when play starts. FinishGame
+		// subtracts this value from tempoDeJogo.
 		tempoEmPausa = Time.realtimeSinceStartup;
 		alvosDisponiveis = 3;
 		timeScale = 0.6f;

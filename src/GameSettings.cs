@@ -14,7 +14,7 @@ public class GameSettings : MonoBehaviour {
     public int originalHeight;
     public float resolutionRatio;
 
-    public GameSettings instance;
+    public static GameSettings instance;
 
 	// Use this for initialization
 	void Awake ()

@@ -11,7 +11,7 @@ using System.Collections.Generic;
 
 public class GooglePlayGames : MonoBehaviour
 {
-	public GooglePlayGames instance;
+	public static GooglePlayGames instance;
 
 	/// <summary>
 	/// Filled when achievements load; here it only shows that a load has succeeded.
@@ -536,6 +536,8 @@ private void OnPlayerInfoLoaded(CEvent e)
 private void OnPlayerDisconnected() 
 {
     playerLabel = "Player disconnected";
+
+    googlePlayReady = false;
 }
 
 private void OnPlayerConnected() 

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using ZKWCryptoPlayerPrefs;
 
 public class PowerUpsManager : MonoBehaviour {
-    public PowerUpsManager instance;
+    public static PowerUpsManager instance;
 
     private Dictionary<PowerUp, int> availablePowerUps;
 

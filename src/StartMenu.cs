@@ -203,6 +203,8 @@ public class StartMenu : MonoBehaviour
             	AudioHandler.instance.StartCrowd();
                 Time.timeScale = currentGameData.timeScale;
                 currentGameData.SetGameState(GameState.Playing);
+                // Play time counts from here, not from the level's load.
+                currentGameData.tempoEmPausa = Time.realtimeSinceStartup;
                 // Needs a scene object named classic_ball1 with a BallShootOut component.
                 GameObject ball = GameObject.Find("classic_ball1");
                 BallShootOut ballShootOut = ball.GetComponent<BallShootOut>();

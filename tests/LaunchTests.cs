@@ -57,6 +57,9 @@ public class LaunchTests
 		{
 			string said = game.Said(game.Restart) + game.Run("wait 1");
 			Assert.Single(said.Split("[googleplay] signed in")[1..]);
+			// A second scene holding the persistent objects: each copy destroys itself.
+			foreach (System.Type type in new[] { typeof(GameSettings), typeof(PowerUpsManager), typeof(GooglePlayGames) })
+				Assert.False(new GameObject(type.Name).AddComponent(type));
 			game.CompleteLevelOne();
 			string leaderboard = "[googleplay] leaderboard leaderboard_level1_highscores: Tiago Ferreira " + Session.Find<CurrentGameData>().pontuacao;
 			Assert.Contains(leaderboard, game.Run("tap gameCenterButtonStyle"));

@@ -136,12 +136,12 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void PauseStopsTimeAndContinueResumesAtTheSameSpeedWithoutCountingThePause()
+	public void PauseStopsTimeAndContinueResumesAtTheSameSpeedWithoutCountingThePauseOrTheStartScreen()
 	{
 		using (Session game = new Session())
 		{
 			game.StartLevel(1);
-			game.Run("tap " + T("comecar_jogar"));
+			game.Run("wait 5", "tap " + T("comecar_jogar"));
 			game.PlayShots(1, true);
 			CurrentGameData data = Session.Find<CurrentGameData>();
 			float pausedBefore = data.tempoEmPausa;
