@@ -47,7 +47,7 @@ public class GameFinishAnimation : MonoBehaviour
 				imageSizeFactor = 1f;
 			}
 			// The image is centred in the scaled screen at its current size.
-			efeitoFundoArea = new Rect((screenScale.width - (float)imgFimJogo.width * imageSizeFactor) / 2f, (screenScale.height - (float)imgFimJogo.height * imageSizeFactor) / 2f, (float)imgFimJogo.width * imageSizeFactor, (float)imgFimJogo.height * imageSizeFactor);
+			efeitoFundoArea = new Rect((screenScale.width - imgFimJogo.width * imageSizeFactor) / 2f, (screenScale.height - imgFimJogo.height * imageSizeFactor) / 2f, imgFimJogo.width * imageSizeFactor, imgFimJogo.height * imageSizeFactor);
 			contadorTempo += Time.fixedDeltaTime;
 			// A timeScale of 0 stops FixedUpdate, so the animation ends here.
 			if (contadorTempo >= tempoFimJogo)

@@ -193,7 +193,7 @@ public class GameFinishedMenu : MonoBehaviour
 		// popup power Up area
 		int pupWinOffset = 0;
 		// Wider screens, above about 4:3, push the power-up popup down by 55 units.
-		if((float)Screen.width / (float)Screen.height > 1.35f) {
+		if((float)Screen.width / Screen.height > 1.35f) {
 			pupWinOffset = 55;
 		}
 		

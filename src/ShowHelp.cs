@@ -50,7 +50,7 @@ public class ShowHelp : MonoBehaviour
 
         // Rects are in the scaled virtual space of ScreenScale, not in device pixels; centring
         // uses (width - size) / 2.
-        fundoArea = new Rect((screenScale.width - fundoPagina.width) / 2, (screenScale.height - fundoPagina.height) / 2, (float)fundoPagina.width, (float)fundoPagina.height); // Fundo
+        fundoArea = new Rect((screenScale.width - fundoPagina.width) / 2, (screenScale.height - fundoPagina.height) / 2, fundoPagina.width, fundoPagina.height); // Fundo
         ajudaBackArea = new Rect((screenScale.width - 1024) / 2, (screenScale.height - 1024) / 2, 1024, 1024); // Fundo
         imgJogarArea = new Rect((screenScale.width - 1024) / 2 + 41, (screenScale.height - 1024) / 2 + 31, 1024, 1024);
         // Forward and back buttons sit symmetrically: (width + 640) / 2 and (width - 896) / 2

@@ -49,7 +49,7 @@ public class ShowHelpStore : MonoBehaviour
     {
         screenScale = FindObjectOfType(typeof(ScreenScale)) as ScreenScale;
 
-        fundoArea = new Rect((screenScale.width - fundoPagina.width) / 2, (screenScale.height - fundoPagina.height) / 2, (float)fundoPagina.width, (float)fundoPagina.height); // Fundo
+        fundoArea = new Rect((screenScale.width - fundoPagina.width) / 2, (screenScale.height - fundoPagina.height) / 2, fundoPagina.width, fundoPagina.height); // Fundo
         ajudaBackArea = new Rect((screenScale.width - 1024) / 2, (screenScale.height - 1024) / 2, 1024, 1024);
         ajudaAvancarArea = new Rect((screenScale.width + 640) / 2, (screenScale.height - 614) / 2, 128, 128);
         ajudaRecuarArea = new Rect((screenScale.width - 896) / 2, (screenScale.height - 614) / 2, 128, 128);

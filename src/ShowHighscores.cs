@@ -74,7 +74,7 @@ public class ShowHighscores : MonoBehaviour {
     /// </summary>
     private void UpdateGUIValues()
     {
-        fundoArea = new Rect((screenScale.width - fundoPagina.width) / 2, (screenScale.height - fundoPagina.height) / 2, (float)fundoPagina.width, (float)fundoPagina.height);
+        fundoArea = new Rect((screenScale.width - fundoPagina.width) / 2, (screenScale.height - fundoPagina.height) / 2, fundoPagina.width, fundoPagina.height);
         iconPontuacaoArea = new Rect((screenScale.width - 128) / 2, 10, 128, 128);
         fundoCirculoTopoArea = new Rect((screenScale.width - 512) / 2, -180, 512, 512);
         // Both tables are centred on the quarter points of the width and raised by the ad offset;
