@@ -6,18 +6,18 @@ public class BallShoot : MonoBehaviour
 
 	public Target ShootToRandomTarget()
 	{
-		int num = 0;
+		int randomShoot;
 		// Random.Range with ints excludes the maximum. With two targets, Range(2,4) gives 2 or 3,
 		// so only TopLeft or TopRight. Otherwise the result is 1..alvosDisponiveis.
 		if (currentGameData.alvosDisponiveis == 2)
 		{
-			num = UnityEngine.Random.Range(2, 4);
+			randomShoot = UnityEngine.Random.Range(2, 4);
 		}
 		else
 		{
-			num = UnityEngine.Random.Range(1, currentGameData.alvosDisponiveis + 1);
+			randomShoot = UnityEngine.Random.Range(1, currentGameData.alvosDisponiveis + 1);
 		}
-		switch (num)
+		switch (randomShoot)
 		{
 		case 1:
 			rigidbody.AddForce(0f, 8.9f, -15f, ForceMode.Impulse);

@@ -54,8 +54,7 @@ public class BallShootOut : MonoBehaviour
 			}
 			if (shooterTimer > restartTime)
 			{
-				RestartBall restartBall = GetComponent<RestartBall>();
-				restartBall.BackToBeggining();
+				GetComponent<RestartBall>().BackToBeggining();
 			}
 			if (shooterTimer > waitingTimeForShoot)
 			{
@@ -108,8 +107,8 @@ public class BallShootOut : MonoBehaviour
 				// The chance of garbage is about one in 1/frequency. For example, 0.2 gives
 				// Range(1,6), which is 1..5, so one in five. 0.33333334 rounds to 3, so one in
 				// three.
-				int num = UnityEngine.Random.Range(1, Mathf.RoundToInt(1f / currentGameData.frequenciaLancamentoLixo) + 1);
-				if (num == 1)
+				int garbageRoll = UnityEngine.Random.Range(1, Mathf.RoundToInt(1f / currentGameData.frequenciaLancamentoLixo) + 1);
+				if (garbageRoll == 1)
 				{
 					ThrowGarbage();
 				}
@@ -149,9 +148,9 @@ public class BallShootOut : MonoBehaviour
 
 	private void ThrowGarbage()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Lixo");
-		GameObject gameObject = array[UnityEngine.Random.Range(0, array.Length)];
-		TrashShoot trashShoot = gameObject.GetComponent<TrashShoot>();
+		GameObject[] trashObjects = GameObject.FindGameObjectsWithTag("Lixo");
+		GameObject trash = trashObjects[UnityEngine.Random.Range(0, trashObjects.Length)];
+		TrashShoot trashShoot = trash.GetComponent<TrashShoot>();
 		trashShoot.ballShootOut = this;
 		trashShoot.ShootToRandomTargetIgnoringTarget(target);
 	}
