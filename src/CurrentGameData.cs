@@ -294,8 +294,8 @@ public class CurrentGameData : MonoBehaviour
 	
 	public bool UsePowerUp(PowerUp powerUp)
 	{
-		// Pontos is only allowed when gameEnd has underlying value 0, the first GameEnd member.
-		if (powerUp == PowerUp.Pontos && gameEnd != 0)
+		// Pontos is only allowed on the levels that end on lives.
+		if (powerUp == PowerUp.Pontos && gameEnd != GameEnd.Vidas)
 		{
 			return false;
 		}
