@@ -42,11 +42,11 @@ public class LanguageHandler : MonoBehaviour
     }
   }
 
-  static Dictionary<string, string> chachedStrings;
+  static Dictionary<string, string> cachedStrings;
 
   static void CacheAllStrings()
   {
-    chachedStrings = new Dictionary<string, string>();
+    cachedStrings = new Dictionary<string, string>();
 
     XmlNodeList xmlStrings = xmlDoc["Strings"].ChildNodes;
     for (int i = 0; i < xmlStrings.Count; i++)
@@ -56,7 +56,7 @@ public class LanguageHandler : MonoBehaviour
 
       try
       {
-        chachedStrings.Add(xmlStrings[i].LocalName, xmlStrings[i].InnerXml);
+        cachedStrings.Add(xmlStrings[i].LocalName, xmlStrings[i].InnerXml);
       }
       catch (System.ArgumentException)
       {
@@ -67,10 +67,10 @@ public class LanguageHandler : MonoBehaviour
 
   void Awake()
   {
-    TextAsset ptXML = Resources.Load("Strings/english") as TextAsset;
-    TextAsset enXML = Resources.Load("Strings/portuguese") as TextAsset;
-    LanguageListXML.Add(ptXML);
+    TextAsset enXML = Resources.Load("Strings/english") as TextAsset;
+    TextAsset ptXML = Resources.Load("Strings/portuguese") as TextAsset;
     LanguageListXML.Add(enXML);
+    LanguageListXML.Add(ptXML);
 
     getSystemLanguage();
   }
@@ -94,9 +94,9 @@ public class LanguageHandler : MonoBehaviour
 
   public static string Translate(string String)
   {
-    if (chachedStrings.ContainsKey(String))
+    if (cachedStrings.ContainsKey(String))
     {
-      return chachedStrings[String];
+      return cachedStrings[String];
     }
     else
     {
