@@ -151,7 +151,7 @@ public class ShowSettings : MonoBehaviour {
 		}
 		if (GUI.Button (resolucao100BtnArea, string.Empty, resolucao100Style)) {
 			newResolution = true;
-			ratio = 0.10f;
+			ratio = 1f;
 			ChangeResolutionButton();
 		}
 		
